@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LookAtMe : MonoBehaviour {
+
+	public GamePlayManager gpm;
+
+	void Start () {
+	}
+}
