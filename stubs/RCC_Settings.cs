@@ -1,0 +1,7 @@
+// Stand-in for the car controller's settings asset: holds the steering choice.
+public class RCC_Settings
+{
+    static RCC_Settings instance = new RCC_Settings();
+    public static RCC_Settings Instance => instance;
+    public bool useSteeringWheelForSteering = true;
+}
