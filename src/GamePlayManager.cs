@@ -72,6 +72,7 @@ public class GamePlayManager : MonoBehaviour
         GameConstants.hitCount = 0;
         GameConstants.lastEnemyCheck = false;
         GameConstants.checkGT = false;
+        GameConstants.levelEnd = false;
         if (GameConstants.activeLevel == 8){
             nextBtn.SetActive(false);
         }
@@ -483,7 +484,7 @@ public class GamePlayManager : MonoBehaviour
         }
         listener.enabled = false;
         GameConstants.isLevelComplete = true;
-        Analytics.LogLevelComplete(GameConstants.activeLevel-1);
+        Analytics.LogLevelComplete(GameConstants.activeLevel);
         levelCompletePanel.SetActive(true);
         nextLevel();
         toggleRatePanel(true);

@@ -45,6 +45,7 @@ public class GarbageTruck : MonoBehaviour
             else
             {
                 gpm.dialogScript.showObjBox("Now collect garbage from one other location !");
+                GameConstants.levelEnd = true;
                 
             }
         }
@@ -122,6 +123,7 @@ public class GarbageTruck : MonoBehaviour
         {
             civilian.SetActive(false);
             gpm.pickGarbageBtn2.SetActive(true);
+            GameConstants.secondObjectiveCleared = true;
         }
         else
         {

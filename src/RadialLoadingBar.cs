@@ -9,10 +9,13 @@ public class RadialLoadingBar : MonoBehaviour
 
 	void Start ()
 	{
+		currentAmount = 0;
+		speed = 20;
 	}
 
 	void Update ()
 	{
-
+		currentAmount = Mathf.Clamp (currentAmount + speed * Time.deltaTime, 0, 100);
+		loadingBar.GetComponent<Image> ().fillAmount = currentAmount / 100;
 	}
 }

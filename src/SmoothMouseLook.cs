@@ -23,6 +23,8 @@ public class SmoothMouseLook : MonoBehaviour {
     void Update ()
     {
 	    if (axes == RotationAxes.MouseXAndY){			
+			rotationX += Input.GetAxis ("Mouse X") * sensitivityX;
+			rotationY += Input.GetAxis ("Mouse Y") * sensitivityY;
 			rotationX = ClampAngle (rotationX, minimumX, maximumX);
 			rotationY = ClampAngle (rotationY, minimumY, maximumY);
 			
@@ -32,11 +34,13 @@ public class SmoothMouseLook : MonoBehaviour {
             
             transform.localRotation = originalRotation * xQuaternion * yQuaternion;
 		}else if (axes == RotationAxes.MouseX){
+		    rotationX += Input.GetAxis ("Mouse X") * sensitivityX;
 		    rotationX = ClampAngle (rotationX, minimumX, maximumX);
 		    
 		    Quaternion xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
 			transform.localRotation = originalRotation * xQuaternion;
 		} else {
+			rotationY += Input.GetAxis ("Mouse Y") * sensitivityY;
 			rotationY = ClampAngle (rotationY, minimumY, maximumY);
 			
 			Quaternion yQuaternion = Quaternion.AngleAxis (-rotationY, Vector3.right);
