@@ -27,6 +27,7 @@ namespace GoogleMobileAds.Api
     {
         static RewardBasedVideoAd instance = new RewardBasedVideoAd();
         public static RewardBasedVideoAd Instance => instance;
+        internal static void Reset() => instance = new RewardBasedVideoAd();
         bool loaded;
 
         public event EventHandler<EventArgs> OnAdLoaded;

@@ -43,6 +43,23 @@ namespace UnityEngine
             Input.axes.Clear();
         }
 
+        // A new start of the player: no objects, invokes, stored prefs, time or scene handlers, and fresh SDK stand-ins.
+        public static void Reset()
+        {
+            objects.Clear();
+            invokes.Clear();
+            SceneManager.Reset();
+            Time.time = Time.deltaTime = 0;
+            Time.timeScale = 1;
+            PlayerPrefs.DeleteAll();
+            Application.isQuit = false;
+            Advertisements.Advertisement.ready = false;
+            Advertisements.Advertisement.result = Advertisements.ShowResult.Finished;
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+            iTween.Reset();
+            RCC_Settings.Reset();
+        }
+
         internal static void Wake(GameObject go, bool onlyNew = false)
         {
             if (loading || !go.activeInHierarchy) return;
@@ -74,8 +91,8 @@ namespace UnityEngine
         {
             var go = o as GameObject;
             if (go) foreach (var child in go.transform.children.ToList()) Destroy(child.gameObject);
-            o.destroyed = true;
             if (go) { go.components.ForEach(c => c.destroyed = true); EngineHost.objects.Remove(go); }
+            o.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).kept = true;
@@ -122,6 +139,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInParent<T>()
         {
@@ -456,6 +474,7 @@ namespace UnityEngine.SceneManagement
         internal static string pending;
         static Scene active;
 
+        internal static void Reset() { sceneLoaded = null; pending = null; active = default(Scene); }
         public static void LoadScene(string sceneName) => pending = sceneName;
         public static Scene GetActiveScene() => active;
 

@@ -5,6 +5,7 @@ public static class iTween
 {
     static bool fadeAdded;
     public static float fadeAmount;
+    internal static void Reset() => (fadeAdded, fadeAmount) = (false, 0);
 
     public static Hashtable Hash(params object[] args)
     {
