@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static List<(float due, int seq, MonoBehaviour b, string name)> invokes = new List<(float, int, MonoBehaviour, string)>();
         internal static int seq;
 
-        public static IEnumerable<MonoBehaviour> Behaviours() =>
+        internal static IEnumerable<MonoBehaviour> Behaviours() =>
             objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList());
 
         static bool Live(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
