@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    const float frame = 1 / 30f;
+    public const float frame = 1 / 30f;
 
     public static void Main()
     {
@@ -46,7 +46,7 @@ public static class Program
                 Application.Quit();
                 return;
             case "wait":
-                for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 30); i > 0; i--) EngineHost.Frame(frame);
+                Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                 return;
             case "key":
                 Input.keysUp.Add(Enum.Parse<KeyCode>(arg, true));
@@ -57,11 +57,10 @@ public static class Program
                 Input.axes["Mouse Y"] = xy[1];
                 break;
             case "touch":
-                Scenes.Find(arg).SendMessage("OnTriggerEnter", Scenes.Find("TruckModel").GetComponent<Collider>());
+                Touch(arg);
                 break;
             case "spray":
-                var water = UnityEngine.Object.FindObjectOfType<MyParticleSystem>();
-                for (int i = int.Parse(arg); i > 0; i--) water.gameObject.SendMessage("OnParticleCollision", water.fireHigh);
+                Spray(int.Parse(arg));
                 break;
             case "buy":
                 Press("purchase", arg);
@@ -73,14 +72,30 @@ public static class Program
         EngineHost.Frame(frame);
     }
 
+    public static void Wait(float seconds)
+    {
+        for (int i = (int)Math.Round(seconds / frame); i > 0; i--) EngineHost.Frame(frame);
+    }
+
+    // The truck enters that object's trigger.
+    public static void Touch(string name) =>
+        Scenes.Find(name).SendMessage("OnTriggerEnter", Scenes.Find("TruckModel").GetComponent<Collider>());
+
+    // Water particles hit the fire.
+    public static void Spray(int hits)
+    {
+        var water = UnityEngine.Object.FindObjectOfType<MyParticleSystem>();
+        for (int i = hits; i > 0; i--) water.gameObject.SendMessage("OnParticleCollision", water.fireHigh);
+    }
+
     // A button press: the public method of a script in the loaded scene (or of OBJECT, or OBJECT itself).
     public static void Press(string command, string arg = null)
     {
         int dot = command.LastIndexOf('.');
         var target = dot < 0 ? null : Scenes.Find(command.Substring(0, dot));
-        IEnumerable<object> targets = target
-            ? target.GetComponents<MonoBehaviour>().Append<object>(target)
-            : EngineHost.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>());
+        IEnumerable<object> targets = dot < 0
+            ? EngineHost.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>())
+            : target ? target.GetComponents<MonoBehaviour>().Append<object>(target) : new object[0];
         foreach (var t in targets)
         {
             var m = t.GetType().GetMethod(command.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);

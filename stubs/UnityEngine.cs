@@ -90,8 +90,12 @@ namespace UnityEngine
         public static void Destroy(Object o)
         {
             var go = o as GameObject;
-            if (go) foreach (var child in go.transform.children.ToList()) Destroy(child.gameObject);
-            if (go) { go.components.ForEach(c => c.destroyed = true); EngineHost.objects.Remove(go); }
+            if (go)
+            {
+                foreach (var child in go.transform.children.ToList()) Destroy(child.gameObject);
+                go.components.ForEach(c => c.destroyed = true);
+                EngineHost.objects.Remove(go);
+            }
             o.destroyed = true;
         }
 
@@ -244,8 +248,7 @@ namespace UnityEngine
             var d = point - position;
             float flat = (float)Math.Sqrt(d.x * d.x + d.z * d.z);
             if (flat == 0 && d.y == 0) return;
-            float deg = 180 / (float)Math.PI;
-            rotation = Quaternion.Euler(-(float)Math.Atan2(d.y, flat) * deg, (float)Math.Atan2(d.x, d.z) * deg, 0);
+            rotation = Quaternion.Euler(-(float)Math.Atan2(d.y, flat) * Mathf.Rad2Deg, (float)Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -281,7 +284,7 @@ namespace UnityEngine
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
-            float len = Vector3.Distance(axis, Vector3.zero), half = angle * (float)Math.PI / 360, s = (float)Math.Sin(half) / len;
+            float len = Vector3.Distance(axis, Vector3.zero), half = angle * Mathf.Deg2Rad / 2, s = (float)Math.Sin(half) / len;
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
@@ -316,10 +319,9 @@ namespace UnityEngine
         {
             get
             {
-                float deg = 180 / (float)Math.PI;
-                float ex = (float)Math.Asin(Math.Clamp(-2 * (y * z - w * x), -1, 1)) * deg;
-                float ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * deg;
-                float ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * deg;
+                float ex = (float)Math.Asin(Math.Clamp(-2 * (y * z - w * x), -1, 1)) * Mathf.Rad2Deg;
+                float ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
+                float ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
                 return new Vector3((ex + 360) % 360, (ey + 360) % 360, (ez + 360) % 360);
             }
         }
@@ -327,6 +329,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Deg2Rad = (float)Math.PI / 180, Rad2Deg = 180 / (float)Math.PI;
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 
@@ -483,7 +486,6 @@ namespace UnityEngine.SceneManagement
             foreach (var o in EngineHost.objects.Where(o => !o.Kept).ToList()) if (o) Object.Destroy(o);
             active = new Scene { name = pending };
             pending = null;
-            EngineHost.invokes.RemoveAll(i => !i.b);
             EngineHost.loading = true;
             try { sceneLoaded?.Invoke(active, LoadSceneMode.Single); }
             finally { EngineHost.loading = false; }

@@ -116,7 +116,7 @@ public class GamePlayTests : GameTest
     {
         var gpm = Play(9);
         var obstacle = Find("Obstacle");
-        obstacle.SendMessage("OnTriggerEnter", gpm.truckModel.GetComponent<Collider>());
+        Program.Touch("Obstacle");
         Assert.True(gpm.player.GetComponent<Rigidbody>().isKinematic);
         Assert.True(gpm.crashSound.isPlaying);
         Assert.Equal(0, obstacle.GetComponent<Animator>().speed);
@@ -146,8 +146,8 @@ public class GamePlayTests : GameTest
     [Fact]
     public void ReachingTheEndCompletesTheLevelAndUnlocksTheNext()
     {
-        var gpm = Play(9);
-        Find("End").SendMessage("OnTriggerEnter", gpm.truckModel.GetComponent<Collider>());
+        Play(9);
+        Program.Touch("End");
         Assert.False(Shown("MainCanvas"));
         Wait(3.1f);
         Assert.True(Shown("LevelCompletePanel") && Shown("MainCanvas"));

@@ -28,8 +28,8 @@ public abstract class GameTest
 
     protected string Log => log.ToString();
     protected static string Scene => SceneManager.GetActiveScene().name;
-    protected static void Frame() => EngineHost.Frame(1 / 30f);
-    protected static void Wait(float seconds) { for (int i = (int)Math.Round(seconds * 30); i > 0; i--) Frame(); }
+    protected static void Frame() => EngineHost.Frame(Program.frame);
+    protected static void Wait(float seconds) => Program.Wait(seconds);
     protected static void Load(string scene) { SceneManager.LoadScene(scene); Frame(); }
     protected static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static GameObject Find(string name) => Scenes.Find(name);

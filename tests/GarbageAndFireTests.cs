@@ -13,12 +13,6 @@ public class GarbageAndFireTests : GameTest
         Wait(16.5f);
     }
 
-    static void Spray(int hits)
-    {
-        var water = Get<MyParticleSystem>();
-        for (int i = 0; i < hits; i++) water.gameObject.SendMessage("OnParticleCollision", water.fireHigh);
-    }
-
     [Fact]
     public void PickingUpGarbageHangsTheCanDropsItAndReturnsToTheGame()
     {
@@ -84,13 +78,13 @@ public class GarbageAndFireTests : GameTest
     public void TheFireWeakensWithHitsAndGoingOutCompletesTheLevel()
     {
         var gpm = Play(1);
-        Spray(25);
+        Program.Spray(25);
         Assert.True(Shown("FireHigh"));
-        Spray(1);
+        Program.Spray(1);
         Assert.True(Shown("FireMedium") && !Shown("FireHigh"));
-        Spray(25);
+        Program.Spray(25);
         Assert.True(Shown("FireLow") && !Shown("FireMedium"));
-        Spray(50);
+        Program.Spray(50);
         Assert.False(Shown("FireLow"));
         Wait(2.6f);
         Assert.False(Shown("Robot") || Shown("MainCanvas"));
@@ -102,13 +96,13 @@ public class GarbageAndFireTests : GameTest
     public void OnLevelFiveTheFirstFireGivesTheNextObjectiveAndTheSecondCompletes()
     {
         var gpm = Play(5);
-        Spray(101);
+        Program.Spray(101);
         Wait(6.6f);
         Assert.Equal("Now extinguish the city shop", gpm.dialogScript.objText.text);
         Assert.True(Shown("Arrow") && Shown("Arrow2") && Shown("MainCanvas"));
         Assert.Equal(0, GameConstants.hitCount);
         Assert.False(Shown("LevelCompletePanel"));
-        Spray(101);
+        Program.Spray(101);
         Wait(6.6f);
         Assert.True(Shown("LevelCompletePanel"));
     }
