@@ -68,7 +68,9 @@ public class LevelSelection : MonoBehaviour {
 
 	public void toCharacterSelection(){
 		btnSound.Play ();
-		Advertisement.Show ();
+		if(PlayerPrefs.GetInt(GameConstants.removeAds) != 1){
+			Advertisement.Show ();
+		}
 		Application.LoadLevel("CharacterSelection");
 	}
 	

@@ -55,7 +55,7 @@ public class MyWayPoint : MonoBehaviour {
                         }
                     }
 				}else{
-					num = Random.Range(0,waypoints.Length);
+					num = Random.Range(0,path.transform.childCount);
 				}
 			}
 		}

@@ -54,5 +54,9 @@ public class LevelSelectionTests : GameTest
         Get<LevelSelection>().toMainMenu();
         Frame();
         Assert.Equal("MainMenu", Scene);
+        PlayerPrefs.SetInt("removeAds", 1);
+        Load("LevelSelection");
+        Get<LevelSelection>().toCharacterSelection();
+        Assert.Equal(2, Log.Split("UnityAds: video").Length);
     }
 }
