@@ -362,8 +362,7 @@ public class GamePlayManager : MonoBehaviour
         if (GameConstants.activeLevel >= PlayerPrefs.GetInt(GameConstants.unlockedLevels, 0))
         {
             GameConstants.activeLevel += 1;
-            int temp = GameConstants.activeLevel;
-            PlayerPrefs.SetInt(GameConstants.unlockedLevels, temp);
+            PlayerPrefs.SetInt(GameConstants.unlockedLevels, GameConstants.activeLevel);
             PlayerPrefs.Save();
         }
         else

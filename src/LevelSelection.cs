@@ -86,8 +86,7 @@ public class LevelSelection : MonoBehaviour {
 
 	public void selectLevel(int num){
 		btnSound.Play ();
-		bool checkIfCanPlay = false;
-		checkIfCanPlay = checkIfLocked (num);
+		bool checkIfCanPlay = checkIfLocked (num);
 		if(checkIfCanPlay){
 			GameConstants.activeLevel = num;
 		}
