@@ -301,7 +301,7 @@ public class GamePlayManager : MonoBehaviour
 
     public void resumeGame()
     {
-        Invoke("testing1", 0.4f);
+        Invoke("clearPauseCheck", 0.4f);
         listener.enabled = true;
         BtnSound.Play();
         Time.timeScale = 1;
@@ -309,7 +309,7 @@ public class GamePlayManager : MonoBehaviour
         pausePanel.SetActive(false);
     }
 
-    public void testing1()
+    public void clearPauseCheck()
     {
         GameConstants.pauseCheck = false;
     }
